@@ -1,0 +1,11 @@
+/*
+ * One option of a Select2 dropdown: the id to submit and the text to show.
+ */
+namespace RenneVel.GeneralLedger.PagedResultToSelectTwo;
+
+public class SelectTwoDto<T>
+{
+    public T Id { get; set; } = default!;
+
+    public string Text { get; set; } = "";
+}

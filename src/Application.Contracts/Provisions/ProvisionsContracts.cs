@@ -1,0 +1,16 @@
+/*
+ * Provision for doubtful insurance claims: rates per aging bucket, a preview and the posted adjustment.
+ */
+namespace RenneVel.GeneralLedger.Provisions;
+
+public class DoubtfulClaimsProvisionInput;
+
+public class DoubtfulClaimsProvisionPreviewDto;
+
+public class DoubtfulClaimsProvisionResultDto;
+
+public interface IDoubtfulClaimsProvisionAppService
+{
+    Task<ResultDto<DoubtfulClaimsProvisionPreviewDto>> PreviewAsync(DoubtfulClaimsProvisionInput input);
+    Task<ResultDto<DoubtfulClaimsProvisionResultDto>> PostAsync(DoubtfulClaimsProvisionInput input);
+}

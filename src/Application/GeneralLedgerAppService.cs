@@ -1,0 +1,74 @@
+/*
+ * Base of the general ledger services: the database, the localized texts, results that succeed or
+ * fail with a localized message and its key as code, paging, role accounts, account subtrees and the
+ * one helper that writes journal lines, refusing empty, unbalanced, unknown-account and closed-account sets.
+ */
+using FluentResults;
+using Microsoft.Extensions.Localization;
+using RenneVel.GeneralLedger.Journal;
+using RenneVel.GeneralLedger.Localization;
+
+namespace RenneVel.GeneralLedger;
+
+public abstract class GeneralLedgerAppService
+{
+    protected GeneralLedgerDbContext Db { get; }
+
+    protected IStringLocalizer<GeneralLedgerResource> L { get; }
+
+    protected GeneralLedgerAppService(IServiceProvider services)
+    {
+        Db = services.GetRequiredService<GeneralLedgerDbContext>();
+        L = services.GetRequiredService<IStringLocalizer<GeneralLedgerResource>>();
+    }
+
+    protected Error LocalizedError(string key, params object[] args) => new Error(L[key, args].Value).WithMetadata("code", key);
+
+    protected ResultDto<T> Fail<T>(string key, params object[] args) => Result.Fail<T>(LocalizedError(key, args)).ToResultDto();
+
+    protected ResultDto Fail(string key, params object[] args) => Result.Fail(LocalizedError(key, args)).ToResultDto();
+
+    protected static ResultDto<T> Ok<T>(T value) => Result.Ok(value).ToResultDto();
+
+    protected static ResultDto Ok() => Result.Ok().ToResultDto();
+
+    protected static PagedResultDto<T> Page<T>(IEnumerable<T> items, PagedAndSortedResultRequestDto input)
+    {
+        var list = items.ToList();
+        return new PagedResultDto<T>(list.Count, list.Skip(input.SkipCount).Take(input.MaxResultCount).ToList());
+    }
+
+    protected async Task<LedgerAccount?> RoleAccountAsync(string role)
+        => await Db.AccountRoles.FindAsync(role) is { } assignment ? await Db.Accounts.FindAsync(assignment.AccountId) : null;
+
+    /* The account and every account under it. */
+    protected async Task<List<Guid>> SubtreeIdsAsync(Guid rootId)
+    {
+        var children = (await Db.Accounts.Select(a => new { a.Id, a.ParentId }).ToListAsync()).ToLookup(a => a.ParentId, a => a.Id);
+        var ids = new List<Guid> { rootId };
+        for (var i = 0; i < ids.Count; i++) ids.AddRange(children[ids[i]]);
+        return ids;
+    }
+
+    /* Debits less credits of the given accounts' lines, up to and including a date when one is given. */
+    protected async Task<decimal> BalanceAsync(ICollection<Guid> accountIds, DateTime? upTo = null)
+        => (await Db.JournalLines.Where(l => accountIds.Contains(l.AccountId) && (upTo == null || l.Date <= upTo)).ToListAsync()).Sum(l => l.Debit - l.Credit);
+
+    protected static JournalLine Line(Guid accountId, decimal debit, decimal credit, string referenceId, string? description, DateTime date,
+        TransactionTypeEnum type = TransactionTypeEnum.Posting)
+        => new() { AccountId = accountId, Debit = debit, Credit = credit, ReferenceId = referenceId, Description = description, Date = date, TransactionType = type };
+
+    protected async Task<ResultDto<List<JournalDto>>> WriteLinesAsync(List<JournalLine> lines)
+    {
+        if (lines.Count == 0) return Fail<List<JournalDto>>("GeneralLedger:NoLines");
+        if (lines.Any(l => l.Debit < 0 || l.Credit < 0) || lines.Sum(l => l.Debit) != lines.Sum(l => l.Credit))
+            return Fail<List<JournalDto>>("GeneralLedger:Unbalanced");
+        var ids = lines.Select(l => l.AccountId).Distinct().ToList();
+        var accounts = await Db.Accounts.Where(a => ids.Contains(a.Id)).ToListAsync();
+        if (accounts.Count != ids.Count) return Fail<List<JournalDto>>("GeneralLedger:UnknownAccount");
+        if (accounts.FirstOrDefault(a => a.IsClosed) is { } closed) return Fail<List<JournalDto>>("GeneralLedger:AccountClosed", closed.Code);
+        Db.JournalLines.AddRange(lines);
+        await Db.SaveChangesAsync();
+        return Ok(lines.Select(l => l.ToDto()).ToList());
+    }
+}

@@ -1,0 +1,27 @@
+/*
+ * The one mapper between entities and DTOs (Mapperly generates the bodies).
+ */
+using Riok.Mapperly.Abstractions;
+using RenneVel.GeneralLedger.Account;
+using RenneVel.GeneralLedger.AccountType;
+using RenneVel.GeneralLedger.ChartOfAccount;
+using RenneVel.GeneralLedger.Journal;
+using RenneVel.GeneralLedger.RevenueMapping;
+
+namespace RenneVel.GeneralLedger;
+
+[Mapper(RequiredMappingStrategy = RequiredMappingStrategy.None)]
+public static partial class GeneralLedgerMapper
+{
+    public static partial AccountTypeDto ToDto(this LedgerAccountType entity);
+
+    public static partial AccountDto ToDto(this LedgerAccount entity);
+
+    public static partial ChartOfAccountDto ToChartDto(this LedgerAccount entity);
+
+    public static partial JournalDto ToDto(this JournalLine entity);
+
+    public static partial RevenueAccountMapDto ToDto(this RevenueAccountMapping entity);
+
+    public static partial void Apply(this UpdateAccountDto input, LedgerAccount entity);
+}

@@ -1,0 +1,38 @@
+/*
+ * Stand-in for ABP's authorization pieces (Volo.Abp.Authorization, not served here): every policy
+ * name is a permission that the signed-in user holds as a "permission" claim, CheckAsync throws
+ * AbpAuthorizationException when it is missing, and [Authorize] without a name needs a signed-in user.
+ */
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.Extensions.Options;
+
+namespace Volo.Abp.Authorization
+{
+    public class AbpAuthorizationException : AbpException
+    {
+        public AbpAuthorizationException(string message) : base(message) { }
+    }
+
+    public class PermissionPolicyProvider : DefaultAuthorizationPolicyProvider
+    {
+        public PermissionPolicyProvider(IOptions<AuthorizationOptions> options) : base(options) { }
+
+        public override async Task<AuthorizationPolicy?> GetPolicyAsync(string policyName)
+            => await base.GetPolicyAsync(policyName)
+               ?? new AuthorizationPolicyBuilder().RequireAuthenticatedUser().RequireClaim("permission", policyName).Build();
+    }
+}
+
+namespace Microsoft.AspNetCore.Authorization
+{
+    public static class AbpAuthorizationServiceExtensions
+    {
+        public static async Task CheckAsync(this IAuthorizationService authorizationService, string policyName)
+        {
+            var accessor = new Microsoft.AspNetCore.Http.HttpContextAccessor();
+            var user = accessor.HttpContext?.User ?? new System.Security.Claims.ClaimsPrincipal();
+            if (!(await authorizationService.AuthorizeAsync(user, policyName)).Succeeded)
+                throw new Volo.Abp.Authorization.AbpAuthorizationException("Authorization failed: " + policyName + " is not granted.");
+        }
+    }
+}
