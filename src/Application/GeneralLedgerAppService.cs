@@ -54,6 +54,30 @@ public abstract class GeneralLedgerAppService
     protected async Task<decimal> BalanceAsync(ICollection<Guid> accountIds, DateTime? upTo = null)
         => (await Db.JournalLines.Where(l => accountIds.Contains(l.AccountId) && (upTo == null || l.Date <= upTo)).ToListAsync()).Sum(l => l.Debit - l.Credit);
 
+    /* Open balance of each account under the insurance-receivables role account as of a date, split by the age
+       of its debits (0-30, 31-60, 61-90, over 90 days); credits settle the oldest debits first. */
+    protected async Task<List<(LedgerAccount Account, decimal[] Buckets)>> InsuranceAgingAsync(DateTime asOf)
+    {
+        if (await RoleAccountAsync(AccountRole.AccountRoleNames.InsuranceReceivables) is not { } root) return new();
+        var ids = (await SubtreeIdsAsync(root.Id)).Skip(1).ToList();
+        var lines = (await Db.JournalLines.Where(l => ids.Contains(l.AccountId) && l.Date <= asOf).ToListAsync()).OrderBy(l => l.Date).ToLookup(l => l.AccountId);
+        var aging = new List<(LedgerAccount, decimal[])>();
+        foreach (var account in await Db.Accounts.Where(a => ids.Contains(a.Id)).OrderBy(a => a.Code).ToListAsync())
+        {
+            var credit = lines[account.Id].Sum(l => l.Credit);
+            var buckets = new decimal[4];
+            foreach (var debit in lines[account.Id].Where(l => l.Debit > 0))
+            {
+                var open = Math.Max(0, debit.Debit - credit);
+                credit = Math.Max(0, credit - debit.Debit);
+                var days = (asOf - debit.Date).TotalDays;
+                buckets[days <= 30 ? 0 : days <= 60 ? 1 : days <= 90 ? 2 : 3] += open;
+            }
+            aging.Add((account, buckets));
+        }
+        return aging;
+    }
+
     protected static JournalLine Line(Guid accountId, decimal debit, decimal credit, string referenceId, string? description, DateTime date,
         TransactionTypeEnum type = TransactionTypeEnum.Posting)
         => new() { AccountId = accountId, Debit = debit, Credit = credit, ReferenceId = referenceId, Description = description, Date = date, TransactionType = type };
