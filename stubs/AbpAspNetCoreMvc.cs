@@ -1,17 +1,16 @@
 /*
- * Stand-in for ABP's MVC integration (Volo.Abp.AspNetCore.Mvc, not served here): the controller base
- * with its localizer and authorization service, and the module that adds controllers, runs the
- * pre-configured IMvcBuilder actions, binds POST/PUT DTOs from the JSON body and IRemoteStreamContent
- * from a multipart file, returns IRemoteStreamContent as a file and turns exceptions into error JSON.
+ * Stand-in for ABP's MVC integration (Volo.Abp.AspNetCore.Mvc, not served here): the controller base with
+ * its localizer and authorization service, and the module that adds controllers, runs the pre-configured
+ * IMvcBuilder actions, binds POST/PUT DTOs from the JSON body and IRemoteStreamContent from a multipart
+ * file, returns IRemoteStreamContent as a file and turns exceptions into {"error":{"code","message"}}.
  */
 using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ApplicationModels;
 using Microsoft.AspNetCore.Mvc.ApplicationParts;
 using Microsoft.AspNetCore.Mvc.Filters;
-using Microsoft.AspNetCore.Mvc.Routing;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
+using Microsoft.AspNetCore.Mvc.Routing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Localization;
 using System.Reflection;
@@ -36,54 +35,42 @@ namespace Volo.Abp.AspNetCore.Mvc
     {
         public override void ConfigureServices(ServiceConfigurationContext context)
         {
-            var mvcBuilder = context.Services.AddControllers(options =>
+            context.Services.ExecutePreConfiguredActions(context.Services.AddControllers(options =>
             {
-                options.Conventions.Add(new BodyBindingConvention());
-                options.ModelBinderProviders.Insert(0, new RemoteStreamContentBinderProvider());
-                options.Filters.Add(new AbpResultAndExceptionFilter());
-            });
-            context.Services.ExecutePreConfiguredActions(mvcBuilder);
-            context.Services.AddAuthorization();
-            context.Services.AddHttpContextAccessor();
+                options.Conventions.Add(new AbpMvcConventions());
+                options.ModelBinderProviders.Insert(0, new AbpMvcConventions());
+                options.Filters.Add(new AbpMvcConventions());
+            }));
+            context.Services.AddAuthorization().AddHttpContextAccessor();
             context.Services.AddSingleton<IAuthorizationPolicyProvider, PermissionPolicyProvider>();
             context.Services.AddSingleton<IStringLocalizerFactory, AbpStringLocalizerFactory>();
             context.Services.AddTransient(typeof(IStringLocalizer<>), typeof(StringLocalizer<>));
         }
     }
 
-    /* Complex parameters of POST and PUT actions come from the JSON body unless they say otherwise. */
-    public class BodyBindingConvention : IActionModelConvention
+    public class AbpMvcConventions : IActionModelConvention, IModelBinderProvider, IModelBinder, IResultFilter, IExceptionFilter
     {
+        /* Complex parameters of POST and PUT actions come from the JSON body unless they name their source. */
         public void Apply(ActionModel action)
         {
             if (!action.Attributes.OfType<IActionHttpMethodProvider>().Any(a => a.HttpMethods.Contains("POST") || a.HttpMethods.Contains("PUT"))) return;
-            foreach (var parameter in action.Parameters)
-            {
-                var type = Nullable.GetUnderlyingType(parameter.ParameterType) ?? parameter.ParameterType;
-                if (parameter.BindingInfo?.BindingSource != null || type == typeof(IRemoteStreamContent) || type.IsPrimitive || type.IsEnum
-                    || type == typeof(string) || type == typeof(decimal) || type == typeof(Guid) || type == typeof(DateTime)) continue;
+            foreach (var parameter in action.Parameters.Where(p => p.BindingInfo?.BindingSource == null && p.ParameterType != typeof(IRemoteStreamContent) && !IsSimple(p.ParameterType)))
                 parameter.BindingInfo = new BindingInfo { BindingSource = BindingSource.Body };
-            }
         }
-    }
 
-    public class RemoteStreamContentBinderProvider : IModelBinderProvider, IModelBinder
-    {
+        private static bool IsSimple(Type type)
+            => (Nullable.GetUnderlyingType(type) ?? type) is var t && (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(Guid) || t == typeof(DateTime));
+
         public IModelBinder? GetBinder(ModelBinderProviderContext context) => context.Metadata.ModelType == typeof(IRemoteStreamContent) ? this : null;
 
         public async Task BindModelAsync(ModelBindingContext bindingContext)
         {
             var request = bindingContext.HttpContext.Request;
-            if (!request.HasFormContentType) return;
-            var form = await request.ReadFormAsync();
-            var file = form.Files.GetFile(bindingContext.ModelName) ?? form.Files.FirstOrDefault();
-            if (file != null)
+            var files = request.HasFormContentType ? (await request.ReadFormAsync()).Files : null;
+            if ((files?.GetFile(bindingContext.ModelName) ?? files?.FirstOrDefault()) is { } file)
                 bindingContext.Result = ModelBindingResult.Success(new RemoteStreamContent(file.OpenReadStream(), file.FileName, file.ContentType));
         }
-    }
 
-    public class AbpResultAndExceptionFilter : IResultFilter, IExceptionFilter
-    {
         public void OnResultExecuting(ResultExecutingContext context)
         {
             if (context.Result is ObjectResult { Value: IRemoteStreamContent content })
@@ -100,9 +87,8 @@ namespace Volo.Abp.AspNetCore.Mvc
                 UserFriendlyException => 403,
                 _ => 500
             };
-            var code = (context.Exception as IHasErrorCode)?.Code;
             var message = status == 500 ? "An internal error occurred." : context.Exception.Message;
-            context.Result = new ObjectResult(new { error = new { code, message } }) { StatusCode = status };
+            context.Result = new ObjectResult(new { error = new { code = (context.Exception as IHasErrorCode)?.Code, message } }) { StatusCode = status };
             context.ExceptionHandled = true;
         }
     }

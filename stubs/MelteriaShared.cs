@@ -1,7 +1,7 @@
 /*
- * Stand-in for the maker's shared library (Melteria.Shared, not served here): its HTTP API module,
- * the ResultDto envelope the services return, ToResultDto() over FluentResults results, and JSON
- * output of a FluentResults result (success flag, errors, value only when successful).
+ * Stand-in for the maker's shared library (Melteria.Shared, not served here): its HTTP API module, the
+ * ResultDto envelope, ToResultDto() over FluentResults results, and the JSON of a FluentResults result
+ * (success flag, errors, and the value only when it succeeded).
  */
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -15,46 +15,28 @@ namespace Melteria.Shared
     public class sharedHttpApiModule : AbpModule
     {
         public override void ConfigureServices(ServiceConfigurationContext context)
-        {
-            context.Services.Configure<JsonOptions>(options => options.JsonSerializerOptions.Converters.Add(new FluentResultJsonConverter()));
-        }
+            => context.Services.Configure<JsonOptions>(options => options.JsonSerializerOptions.Converters.Add(new FluentResultJsonConverter()));
     }
 
-    public class FluentResultJsonConverter : JsonConverterFactory
+    public class FluentResultJsonConverter : JsonConverter<IResultBase>
     {
         public override bool CanConvert(Type typeToConvert) => typeof(IResultBase).IsAssignableFrom(typeToConvert);
 
-        public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options) => new Writer();
+        public override IResultBase Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) => throw new NotSupportedException();
 
-        private class Writer : JsonConverter<IResultBase>
-        {
-            public override bool CanConvert(Type typeToConvert) => typeof(IResultBase).IsAssignableFrom(typeToConvert);
-
-            public override IResultBase Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) => throw new NotSupportedException();
-
-            public override void Write(Utf8JsonWriter writer, IResultBase result, JsonSerializerOptions options)
+        public override void Write(Utf8JsonWriter writer, IResultBase result, JsonSerializerOptions options)
+            => JsonSerializer.Serialize(writer, new
             {
-                var value = result.IsSuccess ? result.GetType().GetProperty("ValueOrDefault")?.GetValue(result) : null;
-                JsonSerializer.Serialize(writer, new
-                {
-                    isSuccess = result.IsSuccess,
-                    isFailed = result.IsFailed,
-                    errors = result.Errors.Select(e => new { message = e.Message }),
-                    value
-                }, options);
-            }
-        }
+                isSuccess = result.IsSuccess,
+                errors = result.Errors.Select(e => new { message = e.Message }),
+                value = result.IsSuccess ? result.GetType().GetProperty("ValueOrDefault")?.GetValue(result) : null
+            }, options);
     }
 }
 
 namespace Melteria.Shared.Common
 {
-    public class ErrorDto
-    {
-        public string Message { get; set; } = "";
-
-        public string? Code { get; set; }
-    }
+    public record ErrorDto(string Message, string? Code);
 
     public class ResultDto
     {
@@ -70,13 +52,12 @@ namespace Melteria.Shared.Common
 
     public static class ResultDtoExtensions
     {
-        public static ResultDto ToResultDto(this Result result)
-            => new() { IsSuccess = result.IsSuccess, Errors = ToErrors(result) };
+        public static ResultDto ToResultDto(this Result result) => new() { IsSuccess = result.IsSuccess, Errors = ToErrors(result) };
 
         public static ResultDto<T> ToResultDto<T>(this Result<T> result)
             => new() { IsSuccess = result.IsSuccess, Errors = ToErrors(result), Value = result.ValueOrDefault };
 
         private static List<ErrorDto> ToErrors(IResultBase result)
-            => result.Errors.Select(e => new ErrorDto { Message = e.Message, Code = e.Metadata.TryGetValue("code", out var code) ? code?.ToString() : null }).ToList();
+            => result.Errors.Select(e => new ErrorDto(e.Message, e.Metadata.GetValueOrDefault("code")?.ToString())).ToList();
     }
 }

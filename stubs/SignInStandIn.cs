@@ -1,7 +1,7 @@
 /*
- * Stand-in for the sign-in service, which is not rebuilt here: "Authorization: Bearer <user>" signs
- * in that user when SignIn:Users in the configuration lists it, with its listed permissions as
- * "permission" claims. No token and no password; an unknown or missing user is not signed in.
+ * Stand-in for the sign-in service, which is not rebuilt here: "Authorization: Bearer <user>" signs in a
+ * user listed under SignIn:Users in the configuration, with its listed permissions as "permission" claims.
+ * No token and no password; an unknown or missing user is not signed in.
  */
 using System.Security.Claims;
 using System.Text.Encodings.Web;
@@ -11,36 +11,27 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 
-namespace SignInStandIn
+namespace SignInStandIn;
+
+public class BearerUserHandler(IOptionsMonitor<AuthenticationSchemeOptions> options, ILoggerFactory logger, UrlEncoder encoder, IConfiguration configuration)
+    : AuthenticationHandler<AuthenticationSchemeOptions>(options, logger, encoder)
 {
-    public class BearerUserHandler : AuthenticationHandler<AuthenticationSchemeOptions>
+    protected override Task<AuthenticateResult> HandleAuthenticateAsync()
     {
-        public const string SchemeName = "Bearer";
-
-        private readonly IConfiguration Configuration;
-
-        public BearerUserHandler(IOptionsMonitor<AuthenticationSchemeOptions> options, ILoggerFactory logger, UrlEncoder encoder, IConfiguration configuration)
-            : base(options, logger, encoder) => Configuration = configuration;
-
-        protected override Task<AuthenticateResult> HandleAuthenticateAsync()
-        {
-            var header = Request.Headers.Authorization.ToString();
-            if (!header.StartsWith(SchemeName + " ")) return Task.FromResult(AuthenticateResult.NoResult());
-            var userName = header[(SchemeName.Length + 1)..].Trim();
-            var user = Configuration.GetSection("SignIn:Users:" + userName);
-            if (userName.Length == 0 || !user.Exists()) return Task.FromResult(AuthenticateResult.Fail("Unknown user"));
-            var claims = user.GetChildren().Select(p => new Claim("permission", p.Value!)).Append(new Claim(ClaimTypes.Name, userName));
-            var principal = new ClaimsPrincipal(new ClaimsIdentity(claims, SchemeName));
-            return Task.FromResult(AuthenticateResult.Success(new AuthenticationTicket(principal, SchemeName)));
-        }
+        var header = Request.Headers.Authorization.ToString();
+        if (!header.StartsWith("Bearer ")) return Task.FromResult(AuthenticateResult.NoResult());
+        var user = configuration.GetSection("SignIn:Users:" + header[7..].Trim());
+        if (!user.Exists()) return Task.FromResult(AuthenticateResult.Fail("Unknown user"));
+        var claims = user.GetChildren().Select(p => new Claim("permission", p.Value!)).Append(new Claim(ClaimTypes.Name, user.Key));
+        return Task.FromResult(AuthenticateResult.Success(new AuthenticationTicket(new ClaimsPrincipal(new ClaimsIdentity(claims, "Bearer")), "Bearer")));
     }
+}
 
-    public static class SignInStandInExtensions
+public static class SignInStandInExtensions
+{
+    public static IServiceCollection AddSignInStandIn(this IServiceCollection services)
     {
-        public static IServiceCollection AddSignInStandIn(this IServiceCollection services)
-        {
-            services.AddAuthentication(BearerUserHandler.SchemeName).AddScheme<AuthenticationSchemeOptions, BearerUserHandler>(BearerUserHandler.SchemeName, null);
-            return services;
-        }
+        services.AddAuthentication("Bearer").AddScheme<AuthenticationSchemeOptions, BearerUserHandler>("Bearer", null);
+        return services;
     }
 }
