@@ -65,11 +65,11 @@ public class GeneralLedgerApi : WebApplicationFactory<Program>
 
 public static class ResultJson
 {
-    /* The value of a successful ResultDto; fails the test with the errors of a failed one. */
+    /* The value (if any) of a successful ResultDto; fails the test with the errors of a failed one. */
     public static JsonElement Value(this JsonElement result)
     {
         Assert.True(result.GetProperty("isSuccess").GetBoolean(), result.ToString());
-        return result.GetProperty("value");
+        return result.TryGetProperty("value", out var value) ? value : default;
     }
 
     public static string ErrorCode(this JsonElement result)
