@@ -95,4 +95,19 @@ public abstract class GeneralLedgerAppService
         await Db.SaveChangesAsync();
         return Ok(lines.Select(l => l.ToDto()).ToList());
     }
+
+    /* Writes, for every line of the reference that is neither a reversal nor reversed yet, the opposite line pointing at it. */
+    protected async Task<ResultDto<List<JournalDto>>> ReverseLinesAsync(string referenceId, bool keepDimensions, DateTime? date = null)
+    {
+        var lines = await Db.JournalLines.Where(l => l.ReferenceId == referenceId).ToListAsync();
+        var reversals = new List<JournalLine>();
+        foreach (var l in lines.Where(l => l.OriginalJournalId == null && !lines.Any(r => r.OriginalJournalId == l.Id)))
+        {
+            var reversal = Line(l.AccountId, l.Credit, l.Debit, referenceId, l.Description, date ?? DateTime.Today, TransactionTypeEnum.Reversal);
+            reversal.OriginalJournalId = l.Id;
+            reversal.Dimension = keepDimensions ? l.Dimension : null;
+            reversals.Add(reversal);
+        }
+        return reversals.Count == 0 ? Fail<List<JournalDto>>("Posting:NothingToReverse") : await WriteLinesAsync(reversals);
+    }
 }

@@ -4,9 +4,15 @@
  */
 namespace RenneVel.GeneralLedger.LedgerTransactions;
 
-public class LedgerTransactionDto;
+public record LedgerTransactionDto(Guid Id, Guid AccountId, string AccountCode, string AccountName, DateTime Date, decimal Debit, decimal Credit,
+    string ReferenceId, string? Description, decimal? RunningBalance);
 
-public class LedgerTransactionGetListDto : PagedAndSortedResultRequestDto;
+public class LedgerTransactionGetListDto : PagedAndSortedResultRequestDto
+{
+    public Guid? AccountId { get; set; }
+    public DateTime? StartDate { get; set; }
+    public DateTime? EndDate { get; set; }
+}
 
 public interface ILedgerTransactionAppService
 {
