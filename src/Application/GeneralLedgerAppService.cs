@@ -1,8 +1,10 @@
 /*
  * Base of the general ledger services: the database, the localized texts, results that succeed or
  * fail with a localized message and its key as code, paging, role accounts, account subtrees and the
- * one helper that writes journal lines, refusing empty, unbalanced, unknown-account and closed-account sets.
+ * one helper that writes journal lines, refusing empty, unbalanced, unknown-account and closed-account sets,
+ * and CSV files.
  */
+using System.Text;
 using FluentResults;
 using Microsoft.Extensions.Localization;
 using RenneVel.GeneralLedger.Journal;
@@ -37,6 +39,9 @@ public abstract class GeneralLedgerAppService
         var list = items.ToList();
         return new PagedResultDto<T>(list.Count, list.Skip(input.SkipCount).Take(input.MaxResultCount).ToList());
     }
+
+    protected static IRemoteStreamContent Csv(string fileName, string header, IEnumerable<string>? rows = null)
+        => new RemoteStreamContent(new MemoryStream(Encoding.UTF8.GetBytes(string.Join('\n', rows?.Prepend(header) ?? [header]) + "\n")), fileName, "text/csv");
 
     protected async Task<LedgerAccount?> RoleAccountAsync(string role)
         => await Db.AccountRoles.FindAsync(role) is { } assignment ? await Db.Accounts.FindAsync(assignment.AccountId) : null;

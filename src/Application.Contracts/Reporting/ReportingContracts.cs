@@ -8,31 +8,57 @@ public record AccountTreeNodeDto(Guid Id, string Code, string Name, string Accou
 
 public record AccountTreeDto(List<AccountTreeNodeDto> Roots);
 
-public class GetRevenueCollectionsInput : PagedAndSortedResultRequestDto;
+public class GetRevenueCollectionsInput : PagedAndSortedResultRequestDto
+{
+    public DateTime? StartDate { get; set; }
+    public DateTime? EndDate { get; set; }
+}
 
-public class RevenueCollectionsLineDto;
+public record RevenueCollectionsLineDto(DateTime Date, string AccountCode, string AccountName, string? Component, string ReferenceId, string? Description, decimal Amount);
 
-public class RevenueCollectionsReportDto;
+public record RevenueCollectionsTotalDto(string? Component, string AccountCode, string AccountName, decimal Amount);
 
-public class GetProfitAndLossInput;
+public record RevenueCollectionsReportDto(List<RevenueCollectionsTotalDto> Totals, decimal GrandTotal);
 
-public class ProfitAndLossDto;
+public class GetProfitAndLossInput
+{
+    public DateTime? StartDate { get; set; }
+    public DateTime? EndDate { get; set; }
+}
 
-public class GetTrialBalanceInput;
+public record ReportLineDto(string Code, string Name, decimal Amount);
 
-public class TrialBalanceDto;
+public record ProfitAndLossDto(List<ReportLineDto> Revenue, List<ReportLineDto> Expenses, decimal TotalRevenue, decimal TotalExpenses, decimal NetProfit);
 
-public class GetBalanceSheetInput;
+public class GetTrialBalanceInput
+{
+    public DateTime? AsOf { get; set; }
+}
 
-public class BalanceSheetDto;
+public record TrialBalanceLineDto(string Code, string Name, decimal Debit, decimal Credit);
 
-public class GetArAgingInput;
+public record TrialBalanceDto(List<TrialBalanceLineDto> Lines, decimal TotalDebit, decimal TotalCredit);
 
-public class ArAgingReportDto;
+public class GetBalanceSheetInput : GetTrialBalanceInput;
 
-public class GetBankReconciliationInput;
+public record BalanceSheetDto(List<ReportLineDto> Assets, List<ReportLineDto> Liabilities, List<ReportLineDto> Equity, decimal ProfitToDate,
+    decimal TotalAssets, decimal TotalLiabilities, decimal TotalEquity);
 
-public class BankReconciliationReportDto;
+public class GetArAgingInput : GetTrialBalanceInput;
+
+public record ArAgingLineDto(string Code, string Name, decimal Days0To30, decimal Days31To60, decimal Days61To90, decimal Over90Days, decimal Total);
+
+public record ArAgingReportDto(List<ArAgingLineDto> Lines, ArAgingLineDto Totals);
+
+public class GetBankReconciliationInput
+{
+    public Guid AccountId { get; set; }
+    public DateTime? StartDate { get; set; }
+    public DateTime AsOf { get; set; }
+    public decimal StatementBalance { get; set; }
+}
+
+public record BankReconciliationReportDto(decimal BookBalance, decimal StatementBalance, decimal Difference, List<Journal.JournalDto> Lines);
 
 public interface IAccountingReportAppService
 {

@@ -3,7 +3,6 @@
  * import that creates and updates accounts and parks those the file omits, template, export and closing
  * of parked accounts with a zero balance.
  */
-using System.Text;
 using System.Text.Json;
 
 namespace RenneVel.GeneralLedger.ChartOfAccountsImport;
@@ -41,9 +40,6 @@ public class ChartOfAccountsImportAppService : GeneralLedgerAppService, IChartOf
         await Db.SaveChangesAsync();
         return Ok(closed);
     }
-
-    private static IRemoteStreamContent Csv(string fileName, string header, IEnumerable<string>? rows = null)
-        => new RemoteStreamContent(new MemoryStream(Encoding.UTF8.GetBytes(string.Join('\n', rows?.Prepend(header) ?? [header]) + "\n")), fileName, "text/csv");
 
     private async Task<ResultDto<CoaImportReportDto>> RunAsync(IRemoteStreamContent file, string input, bool write)
     {
