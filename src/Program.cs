@@ -1,6 +1,5 @@
 /*
- * Starts the general ledger API: the ABP application from GeneralLedgerHttpApiModule, the SQLite
- * database (created at start), the sign-in stand-in, authorization and the controllers.
+ * Starts the API: ABP modules, SQLite (created at start), sign-in stand-in and controllers.
  */
 using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Mvc;

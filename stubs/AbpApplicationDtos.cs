@@ -1,6 +1,5 @@
 /*
- * Stand-in for ABP's DTO bases (Volo.Abp.Ddd.Application.Contracts, not served here): a page of
- * results and the paging and sorting input.
+ * Stand-in for ABP's paged DTO bases (Volo.Abp.Application.Dtos), not served here.
  */
 namespace Volo.Abp.Application.Dtos
 {

@@ -1,8 +1,6 @@
 /*
- * Stand-in for ABP's MVC integration (Volo.Abp.AspNetCore.Mvc, not served here): the controller base with
- * its localizer and authorization service, and the module that adds controllers, runs the pre-configured
- * IMvcBuilder actions, binds POST/PUT DTOs from the JSON body and IRemoteStreamContent from a multipart
- * file, returns IRemoteStreamContent as a file and turns exceptions into {"error":{"code","message"}}.
+ * Stand-in for ABP's MVC integration (Volo.Abp.AspNetCore.Mvc), not served here: controller base,
+ * controller discovery, JSON-body and file binding, files out, exceptions to error JSON.
  */
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

@@ -1,7 +1,5 @@
 /*
- * Stand-in for ABP's authorization pieces (Volo.Abp.Authorization, not served here): every policy
- * name is a permission that the signed-in user holds as a "permission" claim, CheckAsync throws
- * AbpAuthorizationException when it is missing, and [Authorize] without a name needs a signed-in user.
+ * Stand-in for ABP's permission checks (Volo.Abp.Authorization), not served here: each permission is a policy.
  */
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Options;

@@ -1,7 +1,5 @@
 /*
- * Stand-in for ABP's localization (not served here): resources by type with {"culture","texts"} JSON
- * embedded in the resource's assembly, base resources to fall back to, and the IStringLocalizerFactory
- * over them. A missing key comes back as itself.
+ * Stand-in for ABP's localization, not served here: JSON texts per resource with base resources.
  */
 using System.Text.Json;
 using Microsoft.Extensions.Localization;

@@ -1,7 +1,5 @@
 /*
- * Stand-in for the maker's shared library (Melteria.Shared, not served here): its HTTP API module, the
- * ResultDto envelope, ToResultDto() over FluentResults results, and the JSON of a FluentResults result
- * (success flag, errors, and the value only when it succeeded).
+ * Stand-in for the maker's shared library (Melteria.Shared), not served here: ResultDto and its JSON.
  */
 using System.Text.Json;
 using System.Text.Json.Serialization;

@@ -1,7 +1,5 @@
 /*
- * Stand-in for the sign-in service, which is not rebuilt here: "Authorization: Bearer <user>" signs in a
- * user listed under SignIn:Users in the configuration, with its listed permissions as "permission" claims.
- * No token and no password; an unknown or missing user is not signed in.
+ * Stand-in for the sign-in service: "Bearer <user>" signs in a user of SignIn:Users with its permissions.
  */
 using System.Security.Claims;
 using System.Text.Encodings.Web;

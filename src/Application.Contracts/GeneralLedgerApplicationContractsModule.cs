@@ -1,5 +1,5 @@
 /*
- * Registers the general ledger text resource with its JSON texts.
+ * Registers the general ledger texts.
  */
 using RenneVel.GeneralLedger.Localization;
 using Volo.Abp.Localization;

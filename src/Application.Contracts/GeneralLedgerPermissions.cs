@@ -1,6 +1,5 @@
 /*
- * Permission names of the general ledger that the controllers name in code; each is also the name
- * of the authorization policy that grants it.
+ * Permission names the controllers use; each is also a policy name.
  */
 namespace RenneVel.GeneralLedger;
 

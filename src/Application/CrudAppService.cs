@@ -1,18 +1,12 @@
 /*
- * The one generic base for services that are plain CRUD over one table: get, filtered paged list,
- * save after a check, update and delete after a check. A check answers with the key of the text
- * that refuses the entity, or null.
+ * Generic CRUD base; a check returns the key of the refusing text, or null.
  */
 using Volo.Abp;
 
 namespace RenneVel.GeneralLedger;
 
-public abstract class CrudAppService<TEntity, TKey, TDto> : GeneralLedgerAppService where TEntity : class
+public abstract class CrudAppService<TEntity, TKey, TDto>(IServiceProvider services) : GeneralLedgerAppService(services) where TEntity : class
 {
-    protected CrudAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     protected abstract TDto ToDto(TEntity entity);
 
     protected virtual IQueryable<TEntity> Query(string? filter) => Db.Set<TEntity>();

@@ -1,8 +1,5 @@
 /*
- * Base of the general ledger services: the database, the localized texts, results that succeed or
- * fail with a localized message and its key as code, paging, role accounts, account subtrees and the
- * one helper that writes journal lines, refusing empty, unbalanced, unknown-account and closed-account sets,
- * and CSV files.
+ * Base of the services: database, texts, results, paging, CSV, role accounts, balances and journal writing.
  */
 using System.Text;
 using FluentResults;
@@ -12,17 +9,11 @@ using RenneVel.GeneralLedger.Localization;
 
 namespace RenneVel.GeneralLedger;
 
-public abstract class GeneralLedgerAppService
+public abstract class GeneralLedgerAppService(IServiceProvider services)
 {
-    protected GeneralLedgerDbContext Db { get; }
+    protected GeneralLedgerDbContext Db { get; } = services.GetRequiredService<GeneralLedgerDbContext>();
 
-    protected IStringLocalizer<GeneralLedgerResource> L { get; }
-
-    protected GeneralLedgerAppService(IServiceProvider services)
-    {
-        Db = services.GetRequiredService<GeneralLedgerDbContext>();
-        L = services.GetRequiredService<IStringLocalizer<GeneralLedgerResource>>();
-    }
+    protected IStringLocalizer<GeneralLedgerResource> L { get; } = services.GetRequiredService<IStringLocalizer<GeneralLedgerResource>>();
 
     protected Error LocalizedError(string key, params object[] args) => new Error(L[key, args].Value).WithMetadata("code", key);
 
@@ -46,7 +37,6 @@ public abstract class GeneralLedgerAppService
     protected async Task<LedgerAccount?> RoleAccountAsync(string role)
         => await Db.AccountRoles.FindAsync(role) is { } assignment ? await Db.Accounts.FindAsync(assignment.AccountId) : null;
 
-    /* The account and every account under it. */
     protected async Task<List<Guid>> SubtreeIdsAsync(Guid rootId)
     {
         var children = (await Db.Accounts.Select(a => new { a.Id, a.ParentId }).ToListAsync()).ToLookup(a => a.ParentId, a => a.Id);
@@ -55,12 +45,10 @@ public abstract class GeneralLedgerAppService
         return ids;
     }
 
-    /* Debits less credits of the given accounts' lines, up to and including a date when one is given. */
     protected async Task<decimal> BalanceAsync(ICollection<Guid> accountIds, DateTime? upTo = null)
         => (await Db.JournalLines.Where(l => accountIds.Contains(l.AccountId) && (upTo == null || l.Date <= upTo)).ToListAsync()).Sum(l => l.Debit - l.Credit);
 
-    /* Open balance of each account under the insurance-receivables role account as of a date, split by the age
-       of its debits (0-30, 31-60, 61-90, over 90 days); credits settle the oldest debits first. */
+    /* Open balance of each insurance receivable by age of its debits (0-30, 31-60, 61-90, over 90 days); credits settle the oldest first. */
     protected async Task<List<(LedgerAccount Account, decimal[] Buckets)>> InsuranceAgingAsync(DateTime asOf)
     {
         if (await RoleAccountAsync(AccountRole.AccountRoleNames.InsuranceReceivables) is not { } root) return new();
@@ -101,7 +89,7 @@ public abstract class GeneralLedgerAppService
         return Ok(lines.Select(l => l.ToDto()).ToList());
     }
 
-    /* Writes, for every line of the reference that is neither a reversal nor reversed yet, the opposite line pointing at it. */
+    /* Reverses each line of the reference that is neither a reversal nor reversed yet. */
     protected async Task<ResultDto<List<JournalDto>>> ReverseLinesAsync(string referenceId, bool keepDimensions, DateTime? date = null)
     {
         var lines = await Db.JournalLines.Where(l => l.ReferenceId == referenceId).ToListAsync();

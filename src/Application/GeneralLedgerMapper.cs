@@ -1,5 +1,5 @@
 /*
- * The one mapper between entities and DTOs (Mapperly generates the bodies).
+ * The one entity-to-DTO mapper (Mapperly).
  */
 using Riok.Mapperly.Abstractions;
 using RenneVel.GeneralLedger.Account;

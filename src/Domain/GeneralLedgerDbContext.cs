@@ -1,7 +1,5 @@
 /*
- * The general ledger database (EF Core over SQLite). Each area adds its tables in its own part of
- * this partial class; the core tables are the account types, the one account table, the journal
- * lines and the account role assignments.
+ * The general ledger database (EF Core, SQLite).
  */
 namespace RenneVel.GeneralLedger.Domain;
 

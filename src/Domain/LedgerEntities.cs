@@ -1,6 +1,5 @@
 /*
- * The core ledger entities: account types, accounts (one table for every kind of account), journal
- * lines (one ledger line each) and the account assigned to each role.
+ * The ledger entities.
  */
 using System.ComponentModel.DataAnnotations;
 using RenneVel.GeneralLedger.AccountType;
@@ -35,7 +34,6 @@ public class LedgerAccount
 
     public bool IsClosed { get; set; }
 
-    /* What a cash or bank account is for (cash, bank, branch, wallet, card clearing); null for others. */
     public string? Kind { get; set; }
 }
 

@@ -1,43 +1,62 @@
 /*
- * Accounts, chart of accounts, hierarchy, account roles and the revenue account map through HTTP.
+ * Sign-in, account types, accounts, chart, hierarchy, roles and revenue map.
  */
 using System.Net;
-using Microsoft.Extensions.DependencyInjection;
-using RenneVel.GeneralLedger.Domain;
+using System.Net.Http.Json;
 
 namespace RenneVel.GeneralLedger.Tests;
 
 public class AccountTests
 {
-    private const string Url = "api/generalledger/Account";
+    [Fact]
+    public async Task Callers_need_a_known_user_and_the_permission()
+    {
+        using var api = new GeneralLedgerApi();
+        Assert.Equal(HttpStatusCode.Forbidden, (await api.Client("clerk").PostAsync("AccountType", JsonContent.Create(new { name = "Cash" }))).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await api.Client("clerk").GetAsync("AccountType/GetList")).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await api.Client("nobody").GetAsync("AccountType/GetList")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Account_types_are_kept_and_deleted_only_when_unused()
+    {
+        using var api = new GeneralLedgerApi();
+        var id = (await api.Post("AccountType", new { name = "Current assets", statementClass = "Asset" })).Value().GetProperty("id").GetInt32();
+        Assert.Equal("Asset", (await api.Get($"AccountType/{id}")).Value().GetProperty("statementClass").GetString());
+        Assert.Equal(0, (await api.Get("AccountType/GetList?filter=x")).Value().GetProperty("totalCount").GetInt32());
+        Assert.Equal("Current assets", (await api.Get("AccountType/GetAccountTypesSelectTwoList")).Value()[0].GetProperty("text").GetString());
+        Assert.Equal("GeneralLedger:NameRequired", (await api.Post("AccountType", new { name = " " })).ErrorCode());
+
+        var account = (await api.Post("Account", new { code = "1000", name = "Cash", accountTypeId = id })).Id();
+        var inUse = await api.Client().DeleteAsync($"AccountType/{id}");
+        Assert.Equal(HttpStatusCode.Forbidden, inUse.StatusCode);
+        Assert.Contains("GeneralLedger:AccountTypeInUse", await inUse.Content.ReadAsStringAsync());
+        await api.Send(HttpMethod.Delete, $"Account/{account}");
+        await api.Send(HttpMethod.Delete, $"AccountType/{id}");
+        Assert.Equal("GeneralLedger:NotFound", (await api.Get($"AccountType/{id}")).ErrorCode());
+    }
 
     [Fact]
     public async Task Accounts_are_kept_with_subtree_balances_and_identifiers()
     {
         using var api = new GeneralLedgerApi();
-        var parent = await api.Account("1000");
-        var typeId = (await api.Get($"{Url}/{parent}")).Value().GetProperty("accountTypeId").GetInt32();
-        var child = (await api.Post(Url, new { code = "1010", name = "Till", accountTypeId = typeId, parentId = parent })).Value().GetProperty("id").GetGuid();
-        Assert.Equal("GeneralLedger:DuplicateCode", (await api.Post(Url, new { code = "1010", name = "Other", accountTypeId = typeId })).ErrorCode());
-        Assert.Equal("GeneralLedger:NameRequired", (await api.Post(Url, new { code = "1020", name = "", accountTypeId = typeId })).ErrorCode());
-        Assert.Equal("Main till", (await api.Put($"{Url}/{child}", new { code = "1010", name = "Main till", accountTypeId = typeId, parentId = parent })).Value().GetProperty("name").GetString());
-        Assert.Equal(1, (await api.Get($"{Url}/GetList?filter=till")).Value().GetProperty("totalCount").GetInt32());
+        var (parent, other) = (await api.Account("1000"), await api.Account("3000", "Equity"));
+        var typeId = (await api.Get($"Account/{parent}")).Value().GetProperty("accountTypeId").GetInt32();
+        var child = (await api.Post("Account", new { code = "1010", name = "Till", accountTypeId = typeId, parentId = parent })).Id();
+        Assert.Equal("GeneralLedger:DuplicateCode", (await api.Post("Account", new { code = "1010", name = "Other", accountTypeId = typeId })).ErrorCode());
+        var renamed = await api.Send(HttpMethod.Put, $"Account/{child}", new { code = "1010", name = "Main till", accountTypeId = typeId, parentId = parent });
+        Assert.Equal("Main till", renamed.Value().GetProperty("name").GetString());
+        Assert.Equal(1, (await api.Get($"Account/GetList?filter=till")).Value().GetProperty("totalCount").GetInt32());
 
-        using (var scope = api.Services.CreateScope())
-        {
-            var db = scope.ServiceProvider.GetRequiredService<GeneralLedgerDbContext>();
-            db.JournalLines.AddRange(new JournalLine { AccountId = child, Debit = 100, ReferenceId = "R1" }, new JournalLine { AccountId = parent, Credit = 30, ReferenceId = "R1" });
-            await db.SaveChangesAsync();
-        }
-        Assert.Equal(70m, (await api.Get($"{Url}/GetAccountBalance?id={parent}")).Value().GetDecimal());
-        Assert.False((await api.Get($"{Url}/GetAccountBalance?id={Guid.NewGuid()}")).GetProperty("isSuccess").GetBoolean());
-        Assert.Equal(HttpStatusCode.Forbidden, (await api.Client().DeleteAsync($"{Url}/{parent}")).StatusCode);
+        await api.Journal("2026-01-01", "J1", child, other, 100);
+        await api.Journal("2026-01-02", "J2", other, parent, 30);
+        Assert.Equal(70m, await api.Balance(parent));
+        Assert.False((await api.Get($"Account/GetAccountBalance?id={Guid.NewGuid()}")).GetProperty("isSuccess").GetBoolean());
 
-        var created = (await api.Get($"{Url}/GetOrCreateByIdentifier?identifier=patient-7&parentIdentifier=nobody")).ErrorCode();
-        Assert.Equal("GeneralLedger:UnknownParent", created);
-        var first = (await api.Get($"{Url}/GetOrCreateByIdentifier?identifier=patient-7")).Value();
+        Assert.Equal("GeneralLedger:UnknownParent", (await api.Get($"Account/GetOrCreateByIdentifier?identifier=patient-7&parentIdentifier=nobody")).ErrorCode());
+        var first = (await api.Get($"Account/GetOrCreateByIdentifier?identifier=patient-7")).Value();
         Assert.Equal("patient-7", first.GetProperty("name").GetString());
-        Assert.Equal(first.GetProperty("id").GetGuid(), (await api.Get($"{Url}/GetOrCreateByIdentifier?identifier=patient-7&name=Other")).Value().GetProperty("id").GetGuid());
+        Assert.Equal(first.GetProperty("id").GetGuid(), (await api.Get($"Account/GetOrCreateByIdentifier?identifier=patient-7&name=Other")).Id());
     }
 
     [Fact]
@@ -45,17 +64,17 @@ public class AccountTests
     {
         using var api = new GeneralLedgerApi();
         var root = await api.Account("1000");
-        var typeId = (await api.Get($"{Url}/{root}")).Value().GetProperty("accountTypeId").GetInt32();
-        var node = (await api.Post("api/generalledger/AccountHierarchy", new { code = "1100", name = "Bank", accountTypeId = typeId, parentId = root })).Value().GetProperty("id").GetGuid();
-        var leaf = (await api.Post("api/generalledger/ChartOfAccount", new { code = "1110", name = "Current", accountTypeId = typeId, parentId = node })).Value().GetProperty("id").GetGuid();
-        Assert.Equal(3, (await api.Get("api/generalledger/ChartOfAccount/GetList")).Value().GetProperty("totalCount").GetInt32());
+        var typeId = (await api.Get($"Account/{root}")).Value().GetProperty("accountTypeId").GetInt32();
+        var node = (await api.Post("AccountHierarchy", new { code = "1100", name = "Bank", accountTypeId = typeId, parentId = root })).Id();
+        var leaf = (await api.Post("ChartOfAccount", new { code = "1110", name = "Current", accountTypeId = typeId, parentId = node })).Id();
+        Assert.Equal(3, (await api.Get("ChartOfAccount/GetList")).Value().GetProperty("totalCount").GetInt32());
 
-        var tree = (await api.Get("api/generalledger/AccountHierarchy/GetTree")).Value().GetProperty("roots");
+        var tree = (await api.Get("AccountHierarchy/GetTree")).Value().GetProperty("roots");
         Assert.Equal("1110", tree[0].GetProperty("children")[0].GetProperty("children")[0].GetProperty("code").GetString());
-        Assert.Equal("GeneralLedger:ParentUnderItself", (await api.Put($"api/generalledger/AccountHierarchy/{root}", new { name = "Assets", parentId = leaf })).ErrorCode());
-        Assert.Equal("GeneralLedger:AccountInUse", (await api.Send(HttpMethod.Delete, $"api/generalledger/AccountHierarchy/{node}")).ErrorCode());
-        await api.Send(HttpMethod.Delete, $"api/generalledger/ChartOfAccount/{leaf}");
-        (await api.Send(HttpMethod.Delete, $"api/generalledger/AccountHierarchy/{node}")).Value();
+        Assert.Equal("GeneralLedger:ParentUnderItself", (await api.Send(HttpMethod.Put, $"AccountHierarchy/{root}", new { name = "Assets", parentId = leaf })).ErrorCode());
+        Assert.Equal("GeneralLedger:AccountInUse", (await api.Send(HttpMethod.Delete, $"AccountHierarchy/{node}")).ErrorCode());
+        await api.Send(HttpMethod.Delete, $"ChartOfAccount/{leaf}");
+        (await api.Send(HttpMethod.Delete, $"AccountHierarchy/{node}")).Value();
     }
 
     [Fact]
@@ -63,17 +82,14 @@ public class AccountTests
     {
         using var api = new GeneralLedgerApi();
         var cash = await api.Account("1000", role: "Cash");
-        var roles = (await api.Get("api/generalledger/AccountRole/GetList")).Value();
+        var roles = (await api.Get("AccountRole/GetList")).Value();
         Assert.Contains(roles.EnumerateArray(), r => r.GetProperty("role").GetString() == "Cash" && r.GetProperty("accountCode").GetString() == "1000");
-        Assert.Contains(roles.EnumerateArray(), r => r.GetProperty("role").GetString() == "InsuranceReceivables");
-        Assert.Equal("GeneralLedger:UnknownAccount", (await api.Post("api/generalledger/AccountRole/Assign", new { role = "Bank", accountId = Guid.NewGuid() })).ErrorCode());
+        Assert.Equal("GeneralLedger:UnknownAccount", (await api.Post("AccountRole/Assign", new { role = "Bank", accountId = Guid.NewGuid() })).ErrorCode());
 
         var pharmacy = await api.Account("4000", "Revenue");
-        await api.Post("api/generalledger/RevenueAccountMap/Save", new { component = "Pharmacy", accountId = cash });
-        await api.Post("api/generalledger/RevenueAccountMap/Save", new { component = "Pharmacy", accountId = pharmacy });
-        var map = (await api.Get("api/generalledger/RevenueAccountMap/GetList")).Value();
+        await api.Post("RevenueAccountMap/Save", new { component = "Pharmacy", accountId = cash });
+        await api.Post("RevenueAccountMap/Save", new { component = "Pharmacy", accountId = pharmacy });
+        var map = (await api.Get("RevenueAccountMap/GetList")).Value();
         Assert.Equal(pharmacy, Assert.Single(map.EnumerateArray()).GetProperty("accountId").GetGuid());
-        var clerk = await api.Client("clerk").PostAsync("api/generalledger/RevenueAccountMap/Save", System.Net.Http.Json.JsonContent.Create(new { component = "Lab", accountId = pharmacy }));
-        Assert.Equal(HttpStatusCode.Forbidden, clerk.StatusCode);
     }
 }

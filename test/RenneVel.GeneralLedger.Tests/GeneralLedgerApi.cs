@@ -1,6 +1,5 @@
 /*
- * Test host: the real Program over a throw-away SQLite file, with JSON calls as a signed-in stand-in
- * user and a shortcut that creates an account (with its type) and optionally assigns it a role.
+ * Test host: the real Program over a throw-away SQLite file, and shortcuts.
  */
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
@@ -17,18 +16,16 @@ public class GeneralLedgerApi : WebApplicationFactory<Program>
     protected override void ConfigureWebHost(IWebHostBuilder builder)
         => builder.UseSetting("ConnectionStrings:Default", $"Data Source={DbPath};Pooling=False");
 
-    public HttpClient Client(string? user = "admin")
+    public HttpClient Client(string user = "admin")
     {
-        var client = CreateClient();
-        if (user != null) client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", user);
+        var client = CreateClient(new() { BaseAddress = new("http://localhost/api/generalledger/") });
+        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", user);
         return client;
     }
 
-    /* Sends a JSON request (or multipart content as it is) and returns the JSON answer, failing on a non-success status. */
-    public async Task<JsonElement> Send(HttpMethod method, string url, object? body = null, string user = "admin")
+    public async Task<JsonElement> Send(HttpMethod method, string url, object? body = null)
     {
-        var request = new HttpRequestMessage(method, url) { Content = body as HttpContent ?? (body == null ? null : JsonContent.Create(body)) };
-        var response = await Client(user).SendAsync(request);
+        var response = await Client().SendAsync(new(method, url) { Content = body as HttpContent ?? (body == null ? null : JsonContent.Create(body)) });
         var text = await response.Content.ReadAsStringAsync();
         Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode} {text}");
         return text.Length == 0 ? default : JsonDocument.Parse(text).RootElement;
@@ -38,16 +35,22 @@ public class GeneralLedgerApi : WebApplicationFactory<Program>
 
     public Task<JsonElement> Post(string url, object? body = null) => Send(HttpMethod.Post, url, body);
 
-    public Task<JsonElement> Put(string url, object body) => Send(HttpMethod.Put, url, body);
-
     public async Task<Guid> Account(string code, string statementClass = "Asset", string? role = null, Guid? parentId = null)
     {
-        var type = await Post("api/generalledger/AccountType", new { name = statementClass, statementClass });
-        var account = await Post("api/generalledger/Account", new { code, name = code, accountTypeId = type.Value().GetProperty("id").GetInt32(), parentId });
-        var id = account.Value().GetProperty("id").GetGuid();
-        if (role != null) (await Post("api/generalledger/AccountRole/Assign", new { role, accountId = id })).Value();
+        var type = (await Post("AccountType", new { name = statementClass, statementClass })).Value().GetProperty("id").GetInt32();
+        var id = (await Post("Account", new { code, name = code, accountTypeId = type, parentId })).Id();
+        if (role != null) (await Post("AccountRole/Assign", new { role, accountId = id })).Value();
         return id;
     }
+
+    public async Task<decimal> Balance(Guid account) => (await Get($"Account/GetAccountBalance?id={account}")).Value().GetDecimal();
+
+    public async Task Journal(string date, string reference, Guid debitAccount, Guid creditAccount, decimal amount)
+        => (await Post("Journal", new[]
+        {
+            new { accountId = debitAccount, date, debit = amount, credit = 0m, referenceId = reference },
+            new { accountId = creditAccount, date, debit = 0m, credit = amount, referenceId = reference }
+        })).Value();
 
     public static MultipartFormDataContent Csv(string csv, params (string Name, string Value)[] fields)
     {
@@ -65,12 +68,13 @@ public class GeneralLedgerApi : WebApplicationFactory<Program>
 
 public static class ResultJson
 {
-    /* The value (if any) of a successful ResultDto; fails the test with the errors of a failed one. */
     public static JsonElement Value(this JsonElement result)
     {
         Assert.True(result.GetProperty("isSuccess").GetBoolean(), result.ToString());
         return result.TryGetProperty("value", out var value) ? value : default;
     }
+
+    public static Guid Id(this JsonElement result) => result.Value().GetProperty("id").GetGuid();
 
     public static string ErrorCode(this JsonElement result)
     {

@@ -1,6 +1,5 @@
 /*
- * Ledger accounts and their hierarchy: one table of accounts, each with a code, a name, a type and
- * an optional parent and external identifier.
+ * Ledger accounts and their hierarchy.
  */
 using FluentResults;
 using RenneVel.GeneralLedger.Reporting;

@@ -1,6 +1,5 @@
 /*
- * Account roles: the fixed list of purposes that services find their accounts by, each assigned
- * one account.
+ * Account roles: the fixed list of purposes, each assigned one account.
  */
 namespace RenneVel.GeneralLedger.AccountRole;
 

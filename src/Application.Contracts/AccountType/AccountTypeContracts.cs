@@ -1,6 +1,5 @@
 /*
- * Account types: the statement class (asset, liability, equity, revenue, expense) that decides
- * where an account's balance appears in the reports.
+ * Account types and the statement class that places their balances in reports.
  */
 using RenneVel.GeneralLedger.PagedResultToSelectTwo;
 namespace RenneVel.GeneralLedger.AccountType;

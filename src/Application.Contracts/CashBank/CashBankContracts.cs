@@ -1,5 +1,5 @@
 /*
- * Cash and bank accounts (cash, bank, branch, wallet, card clearing) and the transfers between them.
+ * Cash and bank accounts and the movements between them.
  */
 namespace RenneVel.GeneralLedger.CashBank;
 

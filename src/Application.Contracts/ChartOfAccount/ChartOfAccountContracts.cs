@@ -1,5 +1,5 @@
 /*
- * The chart of accounts: the same accounts as the Account area, under the chart's own names.
+ * The chart of accounts: the Account area's accounts under the chart's names.
  */
 using RenneVel.GeneralLedger.Account;
 namespace RenneVel.GeneralLedger.ChartOfAccount;

@@ -1,6 +1,5 @@
 /*
- * Chart-of-accounts import from CSV (code, name, account type, parent code, identifier): the settings
- * carried as JSON in the "input" form field and the validation report.
+ * Chart-of-accounts CSV import: its settings and report.
  */
 namespace RenneVel.GeneralLedger.ChartOfAccountsImport;
 

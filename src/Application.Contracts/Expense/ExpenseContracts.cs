@@ -1,5 +1,5 @@
 /*
- * Expenses: categories mapped to expense accounts and the expenses posted against them.
+ * Expense categories and expenses.
  */
 namespace RenneVel.GeneralLedger.Expense;
 

@@ -1,5 +1,5 @@
 /*
- * Fixed assets: categories with their accounts, the asset register, monthly depreciation and the CSV import.
+ * Fixed assets: categories, the register, depreciation and the CSV import.
  */
 namespace RenneVel.GeneralLedger.FixedAssets;
 

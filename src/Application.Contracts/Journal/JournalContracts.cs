@@ -1,6 +1,5 @@
 /*
- * Journals: one ledger line each (account, date, debit, credit, reference, description, transaction
- * type, and the journal it reverses), and manual journals entered by hand.
+ * Journals (one ledger line each) and manual journals.
  */
 namespace RenneVel.GeneralLedger.Journal;
 

@@ -1,6 +1,5 @@
 /*
- * Ledger transactions: journal lines listed with their account, oldest first, with a running
- * balance when one account is asked for.
+ * Ledger lines with their account and running balance.
  */
 namespace RenneVel.GeneralLedger.LedgerTransactions;
 

@@ -1,5 +1,5 @@
 /*
- * Marker type of the general ledger texts in Localization/GeneralLedger/*.json.
+ * Marker type of the general ledger texts.
  */
 namespace RenneVel.GeneralLedger.Localization;
 

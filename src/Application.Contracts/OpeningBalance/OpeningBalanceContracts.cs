@@ -1,5 +1,5 @@
 /*
- * Opening balances: a direct posting from lines or a CSV file, and batches that are drafted, approved, posted and reversed.
+ * Opening balances: direct posting and batches.
  */
 namespace RenneVel.GeneralLedger.OpeningBalance;
 

@@ -1,5 +1,5 @@
 /*
- * One option of a Select2 dropdown: the id to submit and the text to show.
+ * One option of a Select2 dropdown.
  */
 namespace RenneVel.GeneralLedger.PagedResultToSelectTwo;
 

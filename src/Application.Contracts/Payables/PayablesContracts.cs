@@ -1,5 +1,5 @@
 /*
- * Supplier payables: bills owed, their settlement, and the import of opening bills and suppliers.
+ * Supplier payables, their settlement and the opening import.
  */
 namespace RenneVel.GeneralLedger.Payables;
 

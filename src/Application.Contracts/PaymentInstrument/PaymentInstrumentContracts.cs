@@ -1,5 +1,5 @@
 /*
- * Payment instruments (cash, card, mobile money, transfer, cheque) and the accounts they settle into.
+ * Payment instruments and the accounts they settle into.
  */
 namespace RenneVel.GeneralLedger.PaymentInstrument;
 

@@ -1,6 +1,5 @@
 /*
- * Posting: balanced sets of lines for one reference, each line naming an account role or (with the
- * raw posting right) an account id, their reversal and lookup by reference.
+ * Posting of balanced lines by role or account, reversal and lookup by reference.
  */
 using RenneVel.GeneralLedger.Journal;
 

@@ -1,5 +1,5 @@
 /*
- * Provision for doubtful insurance claims: rates per aging bucket, a preview and the posted adjustment.
+ * Provision for doubtful insurance claims.
  */
 namespace RenneVel.GeneralLedger.Provisions;
 

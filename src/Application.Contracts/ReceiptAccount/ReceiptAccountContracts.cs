@@ -1,5 +1,5 @@
 /*
- * Receipt accounts: the named points where receipts are taken, each settling into a cash or bank account.
+ * Receipt accounts, each settling into a cash or bank account.
  */
 using RenneVel.GeneralLedger.PaymentInstrument;
 

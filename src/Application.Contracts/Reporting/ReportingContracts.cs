@@ -1,6 +1,5 @@
 /*
- * Accounting reports computed from journal lines: revenue collections, profit and loss, trial
- * balance, balance sheet, insurance receivables aging, bank reconciliation and the account tree.
+ * Accounting reports computed from journal lines.
  */
 namespace RenneVel.GeneralLedger.Reporting;
 

@@ -1,6 +1,5 @@
 /*
- * Revenue account map: which revenue account each revenue component (consultation, pharmacy, ...)
- * is credited to.
+ * The revenue account of each revenue component.
  */
 namespace RenneVel.GeneralLedger.RevenueMapping;
 

@@ -1,17 +1,12 @@
 /*
- * Accounts: CRUD over the account table, the balance of an account with the accounts under it, and
- * get-or-create by external identifier.
+ * Accounts: CRUD, subtree balance and get-or-create by identifier.
  */
 using FluentResults;
 
 namespace RenneVel.GeneralLedger.Account;
 
-public class AccountAppService : AccountAppServiceBase<AccountDto>, IAccountAppService, ITransientDependency
+public class AccountAppService(IServiceProvider services) : AccountAppServiceBase<AccountDto>(services), IAccountAppService, ITransientDependency
 {
-    public AccountAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     protected override AccountDto ToDto(LedgerAccount entity) => entity.ToDto();
 
     public Task<ResultDto<PagedResultDto<AccountDto>>> GetListAsync(AccountGetListDto input) => ListAsync(input.Filter, input);

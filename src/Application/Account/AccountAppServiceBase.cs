@@ -1,16 +1,10 @@
 /*
- * What the account, chart-of-accounts and hierarchy services share over the one account table: the
- * code/name filter, the checks (name and code given, code unique, type and parent known, no parent
- * under the account itself) and the delete refusal for accounts with children or journal lines.
+ * The checks, filter and delete refusal that the services over the account table share.
  */
 namespace RenneVel.GeneralLedger.Account;
 
-public abstract class AccountAppServiceBase<TDto> : CrudAppService<LedgerAccount, Guid, TDto>
+public abstract class AccountAppServiceBase<TDto>(IServiceProvider services) : CrudAppService<LedgerAccount, Guid, TDto>(services)
 {
-    protected AccountAppServiceBase(IServiceProvider services) : base(services)
-    {
-    }
-
     protected override IQueryable<LedgerAccount> Query(string? filter)
         => Db.Accounts.Where(a => filter == null || a.Code.Contains(filter) || a.Name.Contains(filter)).OrderBy(a => a.Code);
 

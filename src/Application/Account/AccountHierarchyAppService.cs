@@ -1,17 +1,12 @@
 /*
- * The account hierarchy: the whole tree with each account's balance (its own lines and those of the
- * accounts under it), and node create, rename or move, and delete.
+ * The account tree with subtree balances, and node create, move and delete.
  */
 using RenneVel.GeneralLedger.Reporting;
 
 namespace RenneVel.GeneralLedger.Account;
 
-public class AccountHierarchyAppService : AccountAppServiceBase<AccountDto>, IAccountHierarchyAppService, ITransientDependency
+public class AccountHierarchyAppService(IServiceProvider services) : AccountAppServiceBase<AccountDto>(services), IAccountHierarchyAppService, ITransientDependency
 {
-    public AccountHierarchyAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     protected override AccountDto ToDto(LedgerAccount entity) => entity.ToDto();
 
     public async Task<ResultDto<AccountTreeDto>> GetTreeAsync()

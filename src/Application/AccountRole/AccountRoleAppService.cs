@@ -1,15 +1,10 @@
 /*
- * Account roles: every role of the fixed list with the account assigned to it, and assignment of an
- * account to a role.
+ * Account roles: the list with their accounts, and assignment.
  */
 namespace RenneVel.GeneralLedger.AccountRole;
 
-public class AccountRoleAppService : GeneralLedgerAppService, IAccountRoleAppService, ITransientDependency
+public class AccountRoleAppService(IServiceProvider services) : GeneralLedgerAppService(services), IAccountRoleAppService, ITransientDependency
 {
-    public AccountRoleAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     public async Task<ResultDto<List<AccountRoleDto>>> GetListAsync()
     {
         var assigned = await Db.AccountRoles.ToDictionaryAsync(r => r.Role, r => r.AccountId);

@@ -1,17 +1,12 @@
 /*
- * Account types: create with a name and statement class, get, list by name, Select2 list, and delete
- * unless an account uses the type.
+ * Account types: create, get, lists and delete unless in use.
  */
 using RenneVel.GeneralLedger.PagedResultToSelectTwo;
 
 namespace RenneVel.GeneralLedger.AccountType;
 
-public class AccountTypeAppService : CrudAppService<LedgerAccountType, int, AccountTypeDto>, IAccountTypeAppService, ITransientDependency
+public class AccountTypeAppService(IServiceProvider services) : CrudAppService<LedgerAccountType, int, AccountTypeDto>(services), IAccountTypeAppService, ITransientDependency
 {
-    public AccountTypeAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     protected override AccountTypeDto ToDto(LedgerAccountType entity) => entity.ToDto();
 
     protected override IQueryable<LedgerAccountType> Query(string? filter)

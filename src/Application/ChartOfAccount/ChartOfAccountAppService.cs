@@ -5,12 +5,8 @@ using RenneVel.GeneralLedger.Account;
 
 namespace RenneVel.GeneralLedger.ChartOfAccount;
 
-public class ChartOfAccountAppService : AccountAppServiceBase<ChartOfAccountDto>, IChartOfAccountAppService, ITransientDependency
+public class ChartOfAccountAppService(IServiceProvider services) : AccountAppServiceBase<ChartOfAccountDto>(services), IChartOfAccountAppService, ITransientDependency
 {
-    public ChartOfAccountAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     protected override ChartOfAccountDto ToDto(LedgerAccount entity) => entity.ToChartDto();
 
     public Task<ResultDto<PagedResultDto<ChartOfAccountDto>>> GetListAsync(ChartOfAccountGetListDto input) => ListAsync(input.Filter, input);

@@ -1,19 +1,13 @@
 /*
- * Chart-of-accounts import from CSV (code, name, account type, parent code, identifier): validation report,
- * import that creates and updates accounts and parks those the file omits, template, export and closing
- * of parked accounts with a zero balance.
+ * Chart-of-accounts CSV import with parking, template, export and closing of parked accounts.
  */
 using System.Text.Json;
 
 namespace RenneVel.GeneralLedger.ChartOfAccountsImport;
 
-public class ChartOfAccountsImportAppService : GeneralLedgerAppService, IChartOfAccountsImportAppService, ITransientDependency
+public class ChartOfAccountsImportAppService(IServiceProvider services) : GeneralLedgerAppService(services), IChartOfAccountsImportAppService, ITransientDependency
 {
     private const string Header = "code,name,account type,parent code,identifier";
-
-    public ChartOfAccountsImportAppService(IServiceProvider services) : base(services)
-    {
-    }
 
     public Task<ResultDto<CoaImportReportDto>> ValidateAsync(IRemoteStreamContent file, string input) => RunAsync(file, input, false);
 

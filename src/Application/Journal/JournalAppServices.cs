@@ -1,17 +1,12 @@
 /*
- * Journals: raw balanced lines with lookup and a filtered list; manual journals of two or more lines on
- * postable (open leaf) accounts; the ledger lines with their account and running balance.
+ * Raw journals, manual journals and the ledger.
  */
 using RenneVel.GeneralLedger.LedgerTransactions;
 
 namespace RenneVel.GeneralLedger.Journal;
 
-public class JournalAppService : GeneralLedgerAppService, IJournalAppService, ITransientDependency
+public class JournalAppService(IServiceProvider services) : GeneralLedgerAppService(services), IJournalAppService, ITransientDependency
 {
-    public JournalAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     public async Task<ResultDto<JournalDto>> GetAsync(Guid id)
         => await Db.JournalLines.FindAsync(id) is { } line ? Ok(line.ToDto()) : Fail<JournalDto>("GeneralLedger:NotFound");
 
@@ -29,12 +24,8 @@ public class JournalAppService : GeneralLedgerAppService, IJournalAppService, IT
         }).ToList());
 }
 
-public class ManualJournalAppService : GeneralLedgerAppService, IManualJournalAppService, ITransientDependency
+public class ManualJournalAppService(IServiceProvider services) : GeneralLedgerAppService(services), IManualJournalAppService, ITransientDependency
 {
-    public ManualJournalAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     private IQueryable<LedgerAccount> Postable => Db.Accounts.Where(a => !a.IsClosed && !Db.Accounts.Any(c => c.ParentId == a.Id)).OrderBy(a => a.Code);
 
     public async Task<ResultDto> PostAsync(ManualJournalInput input)
@@ -55,12 +46,8 @@ public class ManualJournalAppService : GeneralLedgerAppService, IManualJournalAp
             .Select(a => new PostableAccountDto(a.Id, a.Code, a.Name)).ToListAsync());
 }
 
-public class LedgerTransactionAppService : GeneralLedgerAppService, ILedgerTransactionAppService, ITransientDependency
+public class LedgerTransactionAppService(IServiceProvider services) : GeneralLedgerAppService(services), ILedgerTransactionAppService, ITransientDependency
 {
-    public LedgerTransactionAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     public async Task<ResultDto<PagedResultDto<LedgerTransactionDto>>> GetListAsync(LedgerTransactionGetListDto input)
     {
         var lines = (await Db.JournalLines.Where(l => (input.AccountId == null || l.AccountId == input.AccountId)

@@ -1,17 +1,12 @@
 /*
- * Posting: writes a reference's lines once, each line's account found by its role or given by id,
- * reverses a reference's lines and lists them.
+ * Posting by role or account, reversal and lookup by reference.
  */
 using RenneVel.GeneralLedger.Journal;
 
 namespace RenneVel.GeneralLedger.Posting;
 
-public class PostingService : GeneralLedgerAppService, IPostingService, ITransientDependency
+public class PostingService(IServiceProvider services) : GeneralLedgerAppService(services), IPostingService, ITransientDependency
 {
-    public PostingService(IServiceProvider services) : base(services)
-    {
-    }
-
     public async Task<ResultDto<List<JournalDto>>> PostAsync(PostingRequestDto input)
     {
         if (await Db.JournalLines.AnyAsync(l => l.ReferenceId == input.ReferenceId)) return Fail<List<JournalDto>>("Posting:AlreadyPosted");

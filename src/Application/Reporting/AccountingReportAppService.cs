@@ -1,20 +1,16 @@
 /*
- * Accounting reports from the journal lines and the accounts' statement classes: revenue collections,
- * profit and loss, trial balance, balance sheet, insurance receivables aging, bank reconciliation and the
- * account tree, with CSV exports of what the reports return.
+ * Accounting reports and their CSV exports, from journal lines and statement classes.
  */
 using RenneVel.GeneralLedger.Account;
 using RenneVel.GeneralLedger.AccountType;
 
 namespace RenneVel.GeneralLedger.Reporting;
 
-public class AccountingReportAppService : GeneralLedgerAppService, IAccountingReportAppService, ITransientDependency
+public class AccountingReportAppService(IServiceProvider services, IAccountHierarchyAppService hierarchy)
+    : GeneralLedgerAppService(services), IAccountingReportAppService, ITransientDependency
 {
-    private readonly IAccountHierarchyAppService Hierarchy;
+    private readonly IAccountHierarchyAppService Hierarchy = hierarchy;
 
-    public AccountingReportAppService(IServiceProvider services, IAccountHierarchyAppService hierarchy) : base(services) => Hierarchy = hierarchy;
-
-    /* Each account with lines in the range, its statement class and its debits less credits there. */
     private async Task<List<(LedgerAccount Account, StatementClassEnum Class, decimal Balance)>> BalancesAsync(DateTime? from, DateTime? to)
     {
         var sums = (await Db.JournalLines.Where(l => (from == null || l.Date >= from) && (to == null || l.Date <= to)).ToListAsync())

@@ -1,15 +1,10 @@
 /*
- * Revenue account map: list, save (one entry per component; saving a component again replaces its
- * account) and delete.
+ * Revenue account map: list, save (one per component) and delete.
  */
 namespace RenneVel.GeneralLedger.RevenueMapping;
 
-public class RevenueAccountMapAppService : CrudAppService<RevenueAccountMapping, Guid, RevenueAccountMapDto>, IRevenueAccountMapAppService, ITransientDependency
+public class RevenueAccountMapAppService(IServiceProvider services) : CrudAppService<RevenueAccountMapping, Guid, RevenueAccountMapDto>(services), IRevenueAccountMapAppService, ITransientDependency
 {
-    public RevenueAccountMapAppService(IServiceProvider services) : base(services)
-    {
-    }
-
     protected override RevenueAccountMapDto ToDto(RevenueAccountMapping entity) => entity.ToDto();
 
     protected override async Task<string?> CheckAsync(RevenueAccountMapping entity)
