@@ -5,6 +5,7 @@ using Riok.Mapperly.Abstractions;
 using RenneVel.GeneralLedger.Account;
 using RenneVel.GeneralLedger.AccountType;
 using RenneVel.GeneralLedger.ChartOfAccount;
+using RenneVel.GeneralLedger.Expense;
 using RenneVel.GeneralLedger.Journal;
 using RenneVel.GeneralLedger.RevenueMapping;
 
@@ -24,4 +25,14 @@ public static partial class GeneralLedgerMapper
     public static partial RevenueAccountMapDto ToDto(this RevenueAccountMapping entity);
 
     public static partial void Apply(this UpdateAccountDto input, LedgerAccount entity);
+
+    public static partial ExpenseCategoryDto ToDto(this ExpenseCategory entity);
+
+    public static partial ExpenseCategory ToEntity(this CreateExpenseCategoryDto input);
+
+    public static partial void Apply(this CreateExpenseCategoryDto input, ExpenseCategory entity);
+
+    public static partial ExpenseDto ToDto(this ExpenseEntry entity);
+
+    public static partial void Apply(this CreateExpenseDto input, ExpenseEntry entity);
 }

@@ -18,4 +18,8 @@ public partial class GeneralLedgerDbContext : DbContext
     public DbSet<AccountRoleAssignment> AccountRoles => Set<AccountRoleAssignment>();
 
     public DbSet<RevenueAccountMapping> RevenueAccountMaps => Set<RevenueAccountMapping>();
+
+    public DbSet<ExpenseCategory> ExpenseCategories => Set<ExpenseCategory>();
+
+    public DbSet<ExpenseEntry> Expenses => Set<ExpenseEntry>();
 }

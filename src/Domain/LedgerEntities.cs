@@ -76,3 +76,27 @@ public class RevenueAccountMapping
 
     public Guid AccountId { get; set; }
 }
+
+public class ExpenseCategory
+{
+    public Guid Id { get; set; } = Guid.NewGuid();
+
+    public string Name { get; set; } = "";
+
+    public Guid ExpenseAccountId { get; set; }
+}
+
+public class ExpenseEntry
+{
+    public Guid Id { get; set; } = Guid.NewGuid();
+
+    public DateTime Date { get; set; }
+
+    public Guid CategoryId { get; set; }
+
+    public decimal Amount { get; set; }
+
+    public Guid PaidFromAccountId { get; set; }
+
+    public string? Description { get; set; }
+}

@@ -3,21 +3,22 @@
  */
 namespace RenneVel.GeneralLedger.Expense;
 
-public class ExpenseCategoryDto;
+public record ExpenseCategoryDto(Guid Id, string Name, Guid ExpenseAccountId);
 
 public class ExpenseCategoryGetListDto : PagedAndSortedResultRequestDto;
 
-public class CreateExpenseCategoryDto;
+public record CreateExpenseCategoryDto(string Name, Guid ExpenseAccountId);
 
-public class UpdateExpenseCategoryDto;
+public record UpdateExpenseCategoryDto(string Name, Guid ExpenseAccountId) : CreateExpenseCategoryDto(Name, ExpenseAccountId);
 
-public class ExpenseDto;
+public record ExpenseDto(Guid Id, DateTime Date, Guid CategoryId, decimal Amount, Guid PaidFromAccountId, string? Description);
 
 public class ExpenseGetListDto : PagedAndSortedResultRequestDto;
 
-public class CreateExpenseDto;
+public record CreateExpenseDto(DateTime Date, Guid CategoryId, decimal Amount, Guid PaidFromAccountId, string? Description);
 
-public class UpdateExpenseDto;
+public record UpdateExpenseDto(DateTime Date, Guid CategoryId, decimal Amount, Guid PaidFromAccountId, string? Description)
+    : CreateExpenseDto(Date, CategoryId, Amount, PaidFromAccountId, Description);
 
 public interface IExpenseCategoryAppService
 {
