@@ -1,21 +1,30 @@
 /*
  * Cash and bank accounts and the movements between them.
  */
+using RenneVel.GeneralLedger.Account;
 namespace RenneVel.GeneralLedger.CashBank;
 
-public class CashBankAccountDto;
+/* Kind: Cash, Bank, Branch, Wallet or CardClearing. */
+public record CashBankAccountDto(Guid Id, string Code, string Name, string? Kind, decimal Balance);
 
 public class CashBankAccountGetListDto : PagedAndSortedResultRequestDto;
 
-public class CreateCashBankAccountDto;
+public record CreateCashBankAccountDto(string Code, string Name, string Kind, int AccountTypeId, Guid? ParentId) : UpdateAccountDto(Code, Name, AccountTypeId, ParentId);
 
-public class FundCashBankAccountDto;
+public record FundCashBankAccountDto
+{
+    public Guid FromAccountId { get; set; }
+    public Guid ToAccountId { get; set; }
+    public decimal Amount { get; set; }
+    public DateTime Date { get; set; }
+    public string? Description { get; set; }
+}
 
-public class DepositFromBranchDto;
+public record DepositFromBranchDto : FundCashBankAccountDto;
 
-public class SettleCardBatchDto;
+public record SettleCardBatchDto : FundCashBankAccountDto { public decimal Fee { get; set; } }
 
-public class CashOutWalletDto;
+public record CashOutWalletDto : FundCashBankAccountDto;
 
 public interface ICashBankAppService
 {

@@ -23,11 +23,11 @@ public abstract class AccountAppServiceBase<TDto>(IServiceProvider services) : C
         => await Db.Accounts.AnyAsync(a => a.ParentId == entity.Id) || await Db.JournalLines.AnyAsync(l => l.AccountId == entity.Id)
             ? "GeneralLedger:AccountInUse" : null;
 
-    protected Task<ResultDto<TDto>> CreateAccountAsync(UpdateAccountDto input, string? identifier = null)
+    protected Task<ResultDto<TDto>> CreateAccountAsync(UpdateAccountDto input, string? identifier = null, string? kind = null)
         => SaveAsync(new LedgerAccount
         {
             Code = input.Code?.Trim() ?? "", Name = input.Name?.Trim() ?? "", AccountTypeId = input.AccountTypeId,
-            ParentId = input.ParentId, Identifier = identifier
+            ParentId = input.ParentId, Identifier = identifier, Kind = kind
         }, true);
 
     protected Task<ResultDto<TDto>> UpdateAccountAsync(Guid id, UpdateAccountDto input) => UpdateEntityAsync(id, input.Apply);
