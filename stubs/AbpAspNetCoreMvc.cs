@@ -1,6 +1,5 @@
 /*
- * Stand-in for ABP's MVC integration (Volo.Abp.AspNetCore.Mvc), not served here: controller base,
- * controller discovery, JSON-body and file binding, files out, exceptions to error JSON.
+ * Stand-in for ABP's MVC integration (Volo.Abp.AspNetCore.Mvc), not served here.
  */
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

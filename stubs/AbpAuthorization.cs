@@ -1,5 +1,5 @@
 /*
- * Stand-in for ABP's permission checks (Volo.Abp.Authorization), not served here: each permission is a policy.
+ * Stand-in for ABP's permission checks (Volo.Abp.Authorization), not served here: each permission is a policy; "*" grants all.
  */
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Options;
@@ -17,7 +17,8 @@ namespace Volo.Abp.Authorization
 
         public override async Task<AuthorizationPolicy?> GetPolicyAsync(string policyName)
             => await base.GetPolicyAsync(policyName)
-               ?? new AuthorizationPolicyBuilder().RequireAuthenticatedUser().RequireClaim("permission", policyName).Build();
+               ?? new AuthorizationPolicyBuilder().RequireAuthenticatedUser()
+                   .RequireAssertion(c => c.User.HasClaim("permission", policyName) || c.User.HasClaim("permission", "*")).Build();
     }
 }
 

@@ -22,6 +22,8 @@ public static partial class GeneralLedgerMapper
 
     public static partial JournalDto ToDto(this JournalLine entity);
 
+    public static partial JournalLine ToEntity(this CreateJournalDto input);
+
     public static partial RevenueAccountMapDto ToDto(this RevenueAccountMapping entity);
 
     public static partial void Apply(this UpdateAccountDto input, LedgerAccount entity);

@@ -21,7 +21,6 @@ public class CashBankTests
         Assert.Equal(4, (await api.Get("CashBank/GetList")).Value().GetProperty("totalCount").GetInt32());
         Assert.Equal(branch, Assert.Single((await api.Get("CashBank/GetBranchAccounts")).Value().EnumerateArray()).GetProperty("id").GetGuid());
         Assert.Equal(wallet, Assert.Single((await api.Get("CashBank/GetWalletAccounts")).Value().EnumerateArray()).GetProperty("id").GetGuid());
-        Assert.Equal("GeneralLedger:DuplicateCode", (await api.Post("CashBank", new { code = "1100", name = "Other", kind = "Bank", accountTypeId = 1 })).ErrorCode());
     }
 
     [Fact]

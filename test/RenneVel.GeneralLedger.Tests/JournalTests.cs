@@ -1,5 +1,5 @@
 /*
- * Journals, posting, manual journals and the ledger.
+ * Journals, posting, manual journals, the ledger and opening balances.
  */
 using System.Net;
 using System.Net.Http.Json;
@@ -66,5 +66,18 @@ public class JournalTests
         var ledger = (await api.Get($"LedgerTransaction/GetList?accountId={till}&startDate=2026-01-02")).Value().GetProperty("items");
         Assert.Equal("1010", ledger[0].GetProperty("accountCode").GetString());
         Assert.Equal(12m, ledger[0].GetProperty("runningBalance").GetDecimal());
+    }
+
+    [Fact]
+    public async Task Opening_balances_are_read_by_code_and_posted_against_equity()
+    {
+        using var api = new GeneralLedgerApi();
+        var (cash, equity) = (await api.Account("1000"), await api.Account("3000", "Equity", "OpeningBalanceEquity"));
+        await api.Account("2000", "Liability");
+        var lines = (await api.Post("OpeningBalance/ParseFile", GeneralLedgerApi.Csv("code,debit,credit\n1000,500,\n2000,0,200\n9999,1,0"))).Value();
+        Assert.Equal("1000 2000 ", string.Join(' ', lines.EnumerateArray().Select(l => l.GetProperty("accountName").GetString())));
+        var posted = (await api.Post("OpeningBalance/Post", new { date = "2026-01-01", lines = lines.EnumerateArray().Take(2) })).Value();
+        Assert.Equal((500m, 500m, -300m), (posted.GetProperty("totalCredit").GetDecimal(), await api.Balance(cash), await api.Balance(equity)));
+        Assert.Equal("GeneralLedger:NoLines", (await api.Post("OpeningBalance/Post", new { lines = Array.Empty<object>() })).ErrorCode());
     }
 }

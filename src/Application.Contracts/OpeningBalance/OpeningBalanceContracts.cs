@@ -3,11 +3,11 @@
  */
 namespace RenneVel.GeneralLedger.OpeningBalance;
 
-public class PostOpeningBalanceDto;
+public record PostOpeningBalanceDto(DateTime Date, List<OpeningBalanceLineDto> Lines);
 
-public class OpeningBalancePostedDto;
+public record OpeningBalancePostedDto(string ReferenceId, decimal TotalDebit, decimal TotalCredit);
 
-public class OpeningBalanceLineDto;
+public record OpeningBalanceLineDto(string? AccountCode, Guid? AccountId, string? AccountName, decimal Debit, decimal Credit);
 
 public class OpeningBalanceBatchDto;
 

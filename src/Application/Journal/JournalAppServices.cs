@@ -17,11 +17,7 @@ public class JournalAppService(IServiceProvider services) : GeneralLedgerAppServ
             .ToListAsync()).OrderBy(l => l.Date).Select(l => l.ToDto()), input));
 
     public Task<ResultDto<List<JournalDto>>> CreateAsync(List<CreateJournalDto> input)
-        => WriteLinesAsync(input.Select(l => new JournalLine
-        {
-            AccountId = l.AccountId, Date = l.Date, Debit = l.Debit, Credit = l.Credit, ReferenceId = l.ReferenceId, Description = l.Description,
-            TransactionType = l.TransactionType, Dimension = l.Dimension
-        }).ToList());
+        => WriteLinesAsync(input.Select(l => l.ToEntity()).ToList());
 }
 
 public class ManualJournalAppService(IServiceProvider services) : GeneralLedgerAppService(services), IManualJournalAppService, ITransientDependency
